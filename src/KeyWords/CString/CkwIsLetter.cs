@@ -1,0 +1,20 @@
+using System;
+
+namespace Dbasic.KeyWords.CString
+{
+	public class CkwIsLetter : CkeyWords
+	{
+		public CkwIsLetter(CRunner CRunner): base(CRunner)
+		{
+		}
+		public override MethodReturn Method(Place place, ref Locals locals)
+		{
+			// Only the first character is tested; an empty string throws.
+			place.WordI++;
+			RunReturn rr=CRunner.RunCode(place,true,true, ref locals);//only 1st char is checked...
+			place=rr.place;
+			place.WordI++;
+			return new MethodReturn(place, Char.IsLetter(rr.vString[0]).ToString( CRunner .cul ).ToLower());
+		}
+	}
+}
