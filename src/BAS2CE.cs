@@ -78,6 +78,37 @@ namespace Dbasic{
             vDouble = 0;
             vString = null;
         }
+        /// <summary>
+        /// Used by keywords, whose results are text.
+        /// </summary>
+        public MethodReturn(Place place,string vString){
+            this.place = place;
+            vDouble = 0;
+            this.vString = vString;
+        }
+    }
+    /// <summary>
+    /// One program line: its number in the source, its text (for error messages) and its words.
+    /// </summary>
+    public struct Line {
+        public int number;
+        public string text;
+        public ArrayList words;
+    }
+    /// <summary>
+    /// An operand slot of the formula engine: its value, the priority of the operator after it,
+    /// and the slot it was merged into (0 while it holds its own value).
+    /// </summary>
+    public struct NUMtype {
+        public double val;
+        public int pri;
+        public int owned;
+    }
+    /// <summary>
+    /// A script error, already worded with its line by CRunner.ThrowError.
+    /// </summary>
+    public class CException :Exception {
+        public CException(string message):base(message){}
     }
     public struct WrapControl{
         public object           control;
@@ -200,6 +231,12 @@ namespace Dbasic.Controls {
     } 
 }
 namespace Dbasic.Other {
+    /// <summary>
+    /// An open file of the program, kept in CRunner.htStreams.
+    /// </summary>
+    public interface IStream {
+        void Close();
+    }
     /// <summary>
     /// These wrappers add the IStream marker to standard streams so the runner can keep all open
     /// files in one collection.

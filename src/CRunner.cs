@@ -1827,6 +1827,16 @@ namespace Dbasic
 			}
 		}
 
+		/// <summary>
+		/// The replay twin of calcBinOpr: applies a recorded operator code to sNum[a] and sNum[b].
+		/// Exponent codes are never recorded, so the operator characters of calcSimpleBinOpr cover
+		/// every code that reaches here.
+		/// </summary>
+		private void calcSolvedBinOpr(int a,int opr,int b,double[] sNum)
+		{
+			sNum[a]=calcSimpleBinOpr(sNum[a],opr==m ? 'm' : " +-*/^"[opr],sNum[b]);
+		}
+
 		private double calcSimpleBinOpr(double a,char opr,double b)
 		{
 			switch(opr)

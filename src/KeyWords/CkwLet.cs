@@ -21,8 +21,8 @@ namespace Dbasic.KeyWords
 				if (CRunner.nextWord(false, ref place).Value== ")")//this is for arrays only
 				{
 					place.WordI +=2;///consider ()
-					RunReturn rr2=CRunner.RunCode(place, true,true, ref locals);///run and return type
-					place=rr2.place;
+					RunReturn rrArray=CRunner.RunCode(place, true,true, ref locals);///run and return type
+					place=rrArray.place;
 					CRunner.globals.Arrays[name]=CRunner.returnObject;
 						
 					return new MethodReturn(place);///go to end of the line,,list was empty
