@@ -146,6 +146,9 @@ namespace Dbasic
 
                 CRunner.objectsText = br.ReadString();
                 int alAssemblyCount = br.ReadInt32();
+                // The list belongs to this file only, so a runner that loads another program does
+                // not load the previous program's libraries again.
+                CRunner.alAssembly.Clear();
                 for (int w1 = 0; w1 < alAssemblyCount; w1++)
                 {
                     CRunner.alAssembly.Add(br.ReadString());
