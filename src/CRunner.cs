@@ -760,7 +760,7 @@ namespace Dbasic
 			
 			dateFormat="MM/dd/yyyy";
 			timeFormat="HH:mm";
-			transColor=Color.Violet;
+			TransColor=Color.Violet;
 
 			try
 			{

@@ -1,0 +1,19 @@
+using System;
+
+namespace Dbasic.KeyWords.CString
+{
+	public class CkwStrToUpper : CkeyWords
+	{
+		public CkwStrToUpper(CRunner CRunner): base(CRunner)
+		{
+		}
+		public override MethodReturn Method(Place place, ref Locals locals)
+		{
+			place.WordI++;
+			RunReturn rr=CRunner.RunCode(place,true,true, ref locals);
+			place=rr.place;
+			place.WordI++;
+			return new MethodReturn(place, rr.vString.ToUpper( CRunner .cul ));
+		}
+	}
+}

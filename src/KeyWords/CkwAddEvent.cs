@@ -1,0 +1,29 @@
+namespace Dbasic.KeyWords
+{
+	public class CkwAddEvent : CkeyWords
+	{
+		public CkwAddEvent(CRunner CRunner): base(CRunner)
+		{
+		}
+		public override MethodReturn Method(Place place, ref Locals locals)
+		{
+			// AddEvent(control, event, sub): names are stored lowercase.
+			place.WordI++;
+			RunReturn rr=CRunner.RunCode(place,true,true, ref locals);
+			place=rr.place;place.WordI++;
+			string controlName=rr.vString.ToLower(CRunner.cul);
+			rr=CRunner.RunCode(place,true,true, ref locals);
+			place=rr.place;place.WordI++;
+			string eventName=rr.vString.ToLower(CRunner.cul);
+			rr=CRunner.RunCode(place,true,true, ref locals);
+			place=rr.place;place.WordI++;
+			string subName=rr.vString.ToLower(CRunner.cul);
+
+			// The handlers run the sub found under "<control>_<event>".
+			CRunner.htSubs[controlName+"_"+eventName]=(Place)CRunner.htSubs[subName];
+			WrapControl wc=(WrapControl)CRunner.htControls[controlName];
+			wc.cControl.AddRunTimeEvent(wc.control,eventName);
+			return new MethodReturn(place);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using Dbasic;
+
+namespace Dbasic.KeyWords.Time
+{
+	public class CkwDateD : CkeyWords
+	{
+		public CkwDateD(CRunner CRunner): base(CRunner)
+		{
+		}
+		public override MethodReturn Method(Place place, ref Locals locals)
+		{
+			// No argument: place stays on the keyword word.
+			return new MethodReturn(place,DateTime.Now.Day.ToString( CRunner .cul ));
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using Dbasic;
+
+namespace Dbasic.KeyWords.Time
+{
+	public class CkwDateFormat : CkeyWords
+	{
+		public CkwDateFormat(CRunner CRunner): base(CRunner)
+		{
+		}
+		public override MethodReturn Method(Place place, ref Locals locals)
+		{
+			place.WordI++;
+			RunReturn rr=CRunner.RunCode(place,true,true, ref locals);
+			place=rr.place;
+			place.WordI++;
+			CRunner.dateFormat=rr.vString;
+			return new MethodReturn(place);
+		}
+	}
+}
