@@ -91,11 +91,9 @@ End Sub"))
 		public void ErrorLabelResumesAfterAFailingLine()
 		{
 			using (var p = TestProgram.Load(@"Sub Globals
-r = """"
 x = """"
 End Sub
 Sub App_Start
-r = Safe
 End Sub
 Sub Safe
 ErrorLabel(oops)
@@ -109,10 +107,11 @@ Sub Unknown
 ErrorLabel(nolabel)
 End Sub"))
 			{
-				Assert.Equal("recovered", p.Global("r"));
+				// Called directly, so a failure comes out here instead of StartSub's error box.
+				Assert.Equal("recovered", p.Call("safe"));
 				Assert.Equal("", p.Global("x"));
 				var e = Assert.Throws<CException>(() => p.Call("unknown"));
-				Assert.StartsWith("Line number: 17", e.Message);
+				Assert.StartsWith("Line number: 15", e.Message);
 			}
 		}
 
