@@ -836,9 +836,10 @@ namespace Dbasic
 		public void ShowError(Exception ex, string subName)
 		{
 			Cursor.Current = Cursors.Default;
-			// While the program closes, errors are not shown. Running timers are paused during the
-			// dialog, and only those are turned back on if the user goes on.
-			if(!blnQuitFlag) {
+			// While the program closes, errors are not shown: once the main form is closed, a box
+			// would take the message that ends the message loop. Running timers are paused during
+			// the dialog, and only those are turned back on if the user goes on.
+			if(!blnQuitFlag && (mainForm == null || !mainForm.IsDisposed)) {
 				ArrayList alControl = new ArrayList();
 				foreach(DictionaryEntry entry in htControls) {
 					WrapControl wControl = (WrapControl)entry.Value;
@@ -849,7 +850,7 @@ namespace Dbasic
 					}
 				}
 				if(	MessageBox.Show("An error occurred on sub " + subName + ".\r\n\r\n" + ex.Message + "\r\nContinue?" ,"Basic4ppc", MessageBoxButtons.YesNo,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1) == DialogResult.No) {
-					this.mainForm.Close();
+					keyWords[50].Run(nullPlace, ref nullLocals); // AppClose
                 }
 				else {
 					foreach(CEnhancedTimer t in alControl) {

@@ -16,11 +16,10 @@ namespace Dbasic
 			CRunner.b4pDir = Path.GetDirectoryName(Path.GetFullPath(args[0]));
 			CRunner runner = new CRunner();
 			runner.CBuildDesigner.OpenCompiled3(File.OpenRead(args[0]));
-			if (runner.mainForm != null)
-			{
+			// AppClose, or No in the error box, may have closed the main form during App_Start.
+			if (runner.mainForm != null && !runner.mainForm.IsDisposed)
 				Application.Run(runner.mainForm);
-				runner.CloseProgram();
-			}
+			runner.CloseProgram();
 		}
 	}
 }

@@ -7,8 +7,12 @@ namespace Dbasic.KeyWords
 		}
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
-			// Closing the main form ends the message loop, as closing it by hand does.
-			this.CRunner.mainForm.Close();
+			// Closing the main form ends the message loop, as closing it by hand does. Without
+			// one, closing the program unwinds the running subs.
+			if(this.CRunner.mainForm != null)
+				this.CRunner.mainForm.Close();
+			else
+				this.CRunner.CloseProgram();
 			return new MethodReturn(place);
 		}
 	}

@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using Xunit;
 
 namespace Dbasic.Tests
@@ -63,6 +66,65 @@ End Sub"))
 				Assert.Equal("19,15,11,7,3,", p.Global("twice"));
 				Assert.Equal("low", p.Global("sel"));
 			}
+		}
+
+		/// <summary>
+		/// Starts Dbasic.exe on the program as a user does; it must end by itself with exit code 0.
+		/// Returns the program's folder.
+		/// </summary>
+		static string Start(string source)
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "dbasic-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			File.WriteAllBytes(Path.Combine(dir, "p.bin"), ProgramWriter.Compile(source, TestProgram.Shared));
+			var start = new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\" p.bin")
+				{ WorkingDirectory = dir, UseShellExecute = false };
+			using (Process run = Process.Start(start))
+			{
+				bool ended = run.WaitForExit(30000);
+				if (!ended) run.Kill();
+				Assert.True(ended && run.ExitCode == 0, "the program did not end by itself");
+			}
+			return dir;
+		}
+
+		[Fact]
+		public void StartEndsProgramsAndClosesTheirFiles()
+		{
+			string dir = Start(@"@form name=form1 text=""Close""
+Sub App_Start
+form1.Show
+FileOpen(c1, ""a.txt"", cWrite)
+FileWrite(c1, ""a"")
+FileClose(c1)
+AppClose
+End Sub");
+			Assert.Equal("a", File.ReadAllText(Path.Combine(dir, "a.txt")).Trim());
+			// Without a form, AppClose stops the sub, and the files left open are closed.
+			dir = Start(@"Sub App_Start
+FileOpen(c1, ""b.txt"", cWrite)
+FileWrite(c1, ""b"")
+FileOpen(c2, ""c.txt"", cAppend)
+FileWrite(c2, ""c"")
+AppClose
+FileWrite(c1, ""after"")
+End Sub");
+			Assert.Equal("b", File.ReadAllText(Path.Combine(dir, "b.txt")).Trim());
+			Assert.Equal("c", File.ReadAllText(Path.Combine(dir, "c.txt")).Trim());
+			// Once the main form is closed, an error shows no box, which would keep the loop going.
+			Start(@"@form name=form1 text=""Tick""
+@timer parent=form1 name=t1 interval=""50""
+Sub Globals
+Dim a(3)
+End Sub
+Sub App_Start
+form1.Show
+t1.Enabled = true
+End Sub
+Sub t1_Tick
+AppClose
+x = a(9)
+End Sub");
 		}
 	}
 }

@@ -27,12 +27,16 @@ namespace Dbasic.Tests
 			Directory.CreateDirectory(p.Dir);
 			CRunner.b4pDir = p.Dir;
 			if (setup != null) setup(p.Dir);
-			if (shared == null) shared = new CRunner();
-			p.Runner = shared;
+			p.Runner = Shared;
 			byte[] file = ProgramWriter.Compile(source, shared);
 			File.WriteAllBytes(Path.Combine(p.Dir, "program.bin"), file);
 			p.Runner.CBuildDesigner.OpenCompiled3(new MemoryStream(file));
 			return p;
+		}
+
+		public static CRunner Shared
+		{
+			get { return shared ?? (shared = new CRunner()); }
 		}
 
 		public string Global(string name)
