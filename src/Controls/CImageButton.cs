@@ -55,10 +55,12 @@ namespace Dbasic.Controls
 
 		/// <summary>
 		/// The transparent colour is taken when the image is set, as SetTransparentColor left it.
+		/// Mono's libgdiplus paints the keyed pixels of a 24-bit image white; those of a 32-bit
+		/// copy are left out.
 		/// </summary>
 		private void SetImage(CEnhancedImageButton ib, string s)
 		{
-			ib.image = CRunner.BitmapFromString(s);
+			ib.image = new Bitmap(CRunner.BitmapFromString(s));
 			ib.transColor = CRunner.TransColor;
 		}
 

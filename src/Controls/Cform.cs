@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
@@ -51,7 +52,9 @@ namespace Dbasic.Controls
 					return new MethodReturn(place);
 
 				case "close":
-					frm.Close();
+					// A form never shown would be disposed at once, without its closing events.
+					if(frm.Visible)
+						frm.Close();
 					return new MethodReturn(place);
 
 				case "cls":
@@ -112,9 +115,9 @@ namespace Dbasic.Controls
 					place.WordI++;
 					int y2 = ReadInt(ref place, ref locals);
 					place.WordI++;
-					// The transparent colour lets the picture under the rectangle show again.
+					// The layer's own key lets the picture under the rectangle show again.
 					Graphics g = Graphics.FromImage(frm.foreLayer);
-					g.FillRectangle(CRunner.foreBrush, Math.Min(x1, x2), Math.Min(y1, y2),
+					g.FillRectangle(new SolidBrush(frm.foreKey), Math.Min(x1, x2), Math.Min(y1, y2),
 						Math.Abs(x2 - x1) + 1, Math.Abs(y2 - y1) + 1);
 					g.Dispose();
 					frm.Invalidate();
@@ -299,6 +302,7 @@ namespace Dbasic.Controls
 				frm.KeyPress += new KeyPressEventHandler(KeyPress);
 			if(CRunner.htSubs.Contains(frm.name+"_close"))
 				frm.Closed += new EventHandler(Close);
+			frm.Closing += new CancelEventHandler(Closing);
 		}
 
 		public override void AddRunTimeEvent(object sender, string eventName)
@@ -376,6 +380,21 @@ namespace Dbasic.Controls
 				frm.name};
 			CRunner.StartSub(ref CRunner.nullPlace, variables,
 				ref CRunner.nullLocals, sp);
+		}
+
+		/// <summary>
+		/// Forms are made only once, so any form but the main one is hidden instead, to be shown
+		/// again, until CloseProgram closes it. Its close sub runs all the same.
+		/// </summary>
+		private void Closing(object sender, CancelEventArgs e)
+		{
+			CEnhancedForm frm = (CEnhancedForm)sender;
+			if(frm == CRunner.mainForm || CRunner.blnQuitFlag)
+				return;
+			e.Cancel = true;
+			frm.Hide();
+			if(CRunner.htSubs.Contains(frm.name + "_close"))
+				Close(frm, e);
 		}
 
 		#endregion

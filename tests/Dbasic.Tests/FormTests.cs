@@ -128,6 +128,8 @@ form1.ForeLayer = true
 form1.FLine(0, 0, 99, 99, cRed, bf)
 form1.FCircle(150, 150, 5, cGreen, f)
 form1.FErase(10, 10, 19, 19)
+SetTransparentColor(0, 255, 0)
+form1.FErase(30, 30, 39, 39)
 End Sub
 Sub Bad
 form1.ForeLayer = ""yes""
@@ -145,10 +147,12 @@ End Sub"))
 					Assert.Equal(Color.Red.ToArgb(), shown.GetPixel(9, 20).ToArgb());
 					Assert.Equal(Color.Blue.ToArgb(), shown.GetPixel(10, 10).ToArgb());
 					Assert.Equal(Color.Blue.ToArgb(), shown.GetPixel(19, 19).ToArgb());
+					// FErase fills with the layer's own key, whatever the transparent colour is now.
+					Assert.Equal(Color.Blue.ToArgb(), shown.GetPixel(30, 30).ToArgb());
 					Assert.Equal(Color.Green.ToArgb(), shown.GetPixel(150, 150).ToArgb());
 					Assert.Equal(Color.Blue.ToArgb(), shown.GetPixel(120, 120).ToArgb());
 				}
-				Assert.StartsWith("Line number: 8\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
+				Assert.StartsWith("Line number: 10\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
 			}
 		}
 
@@ -165,6 +169,9 @@ AddEvent(""form2"", ""mousemove"", ""moved"")
 End Sub
 Sub Shut
 form1.Show
+form2.Show
+form2.Close
+form2.Show
 form1.Close
 End Sub
 Sub form1_MouseDown(x, y)
@@ -179,6 +186,9 @@ End Sub
 Sub form1_Close
 r = r & ""c"" & sender & "";""
 End Sub
+Sub form2_Close
+r = r & ""c"" & sender & "";""
+End Sub
 Sub Moved(x, y)
 r = r & ""m"" & x & "","" & y & sender & "";""
 End Sub"))
@@ -189,7 +199,9 @@ End Sub"))
 				Raise(form1, "OnKeyPress", new KeyPressEventArgs('q'));
 				Raise(p.Control("form2"), "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 3, 4, 0));
 				p.Call("shut");
-				Assert.Equal("d5,7form1;u6,8;kqform1;m3,4form2;cform1;", p.Global("r"));
+				// Only the main form is closed; form2 is hidden, and shown again.
+				Assert.Equal("d5,7form1;u6,8;kqform1;m3,4form2;cform2;cform1;", p.Global("r"));
+				Assert.True(((Form)p.Control("form2")).Visible);
 			}
 		}
 	}

@@ -12,10 +12,10 @@ namespace Dbasic.Tests
 {
 	public class ImageTableTests
 	{
-		// A 10x10 picture of one colour with a 4x4 square of another in its middle.
+		// A 10x10 24-bit picture of one colour with a 4x4 square of another in its middle.
 		static void Save(string dir, string file, Color back, Color middle)
 		{
-			using (var b = new Bitmap(10, 10))
+			using (var b = new Bitmap(10, 10, PixelFormat.Format24bppRgb))
 			{
 				using (var g = Graphics.FromImage(b))
 				{
