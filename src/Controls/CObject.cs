@@ -113,6 +113,7 @@ namespace Dbasic.Controls
 		{
 			if(typeof(IConvertible).IsAssignableFrom(type))
 				return Convert.ChangeType(text, type, CRunner.cul);
+			text = text.ToLower(CRunner.cul);
 			if(CRunner.htControls.Contains(text))
 			{
 				object control = ((WrapControl)CRunner.htControls[text]).control;
@@ -125,11 +126,11 @@ namespace Dbasic.Controls
 
 		private string Result(object result)
 		{
-			if(result == null)
-				return "";
 			if(result is bool)
 				return result.ToString().ToLower();
-			if(result is string || result.GetType().IsPrimitive)
+			// The types that arguments are converted to are turned into text; anything else, null
+			// too, is handed over as the last returned object.
+			if(result is IConvertible)
 				return Convert.ToString(result, CRunner.cul);
 			CRunner.returnObject = result;
 			return "";

@@ -19,10 +19,13 @@ namespace Dbasic.KeyWords
 			place=rr.place;place.WordI++;
 			string subName=rr.vString.ToLower(CRunner.cul);
 
-			// The handlers run the sub found under "<control>_<event>".
+			// The handlers run the sub found under "<control>_<event>". Where that sub was
+			// there already, a handler is attached already.
+			bool attached=CRunner.htSubs.Contains(controlName+"_"+eventName);
 			CRunner.htSubs[controlName+"_"+eventName]=(Place)CRunner.htSubs[subName];
 			WrapControl wc=(WrapControl)CRunner.htControls[controlName];
-			wc.cControl.AddRunTimeEvent(wc.control,eventName);
+			if(!attached)
+				wc.cControl.AddRunTimeEvent(wc.control,eventName);
 			return new MethodReturn(place);
 		}
 	}

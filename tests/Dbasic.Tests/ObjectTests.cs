@@ -16,6 +16,7 @@ r4 = """"
 r5 = """"
 r6 = """"
 r7 = """"
+r8 = """"
 ev = """"
 End Sub
 Sub App_Start
@@ -45,6 +46,13 @@ ev = ev & ""c2;""
 End Sub
 Sub Bad
 x = c1.Missing
+End Sub
+Sub More
+c1.MakeObj
+r7 = IsNull(c1.NoObj) & c1.Compare(""C2"")
+r8 = c1.Price(2.5)
+AddEvent(""c1"", ""changed"", ""OnC2"")
+c1.Bump
 End Sub";
 
 		[Fact]
@@ -59,9 +67,13 @@ End Sub";
 				Assert.Equal("1", p.Global("r4"));
 				Assert.Equal("7", p.Global("r5"));
 				Assert.Equal("Main form", p.Global("r6"));
-				Assert.Equal("c1;c1;c2;", p.Global("ev"));
+				p.Call("more");
+				Assert.Equal("true17", p.Global("r7"));
+				Assert.Equal("30.0", p.Global("r8"));
+				// AddEvent moves c1's event, which had a sub, to OnC2 without a second handler.
+				Assert.Equal("c1;c1;c2;c2;", p.Global("ev"));
 				var e = Assert.Throws<CException>(() => p.Call("bad"));
-				Assert.Contains("Line number: 37", e.Message);
+				Assert.Contains("Line number: 38", e.Message);
 			}
 		}
 	}

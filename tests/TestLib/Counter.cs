@@ -5,7 +5,8 @@ namespace TestLib
 {
 	/// <summary>
 	/// Test data: a library class for programs to load, with two constructors, an overloaded
-	/// method, a property, a field and an event.
+	/// method, a property, a field, an event, and methods that take and return objects and
+	/// decimals.
 	/// </summary>
 	public class Counter
 	{
@@ -35,5 +36,13 @@ namespace TestLib
 		}
 
 		public string FormText(Form form) { return form.Text; }
+
+		public Counter MakeObj() { return this; }
+
+		public Counter NoObj() { return null; }
+
+		public decimal Price(decimal n) { return 12 * n; }
+
+		public int Compare(Counter other) { return total - other.total; }
 	}
 }
