@@ -381,6 +381,7 @@ namespace Dbasic
 				double[] SolvedNum=null;
 				bool sN=false;
 				int sNumPoz=2;
+				bool noRecord=false;
 			
 			
 				if (returnType==false && firstWordPlaceFromSTRING>0)
@@ -485,6 +486,10 @@ namespace Dbasic
 										else
 										{
 											tempString=w.Value;
+											// After another operator (or "mod") cvrtStringToFormula
+											// glues this minus onto the next number, and the replay
+											// cannot read that sign from the number's word.
+											noRecord|=w.Value=="-" && "+-*/^d".IndexOf(s[s.Length-1])>-1;
 										}
 										// "-(" turns into "-1*(" in cvrtStringToFormula, so the
 										// extra 1 operand has to be recorded here to keep the
@@ -678,8 +683,10 @@ namespace Dbasic
 					else if ((cvrtStringToFormula(fmla)))
 					{
 						// Only the first evaluation of a formula without exponents is recorded.
-						// Exponent markers change the operand layout and could not be replayed.
-						if (firstWord.Level==0 && fmla.ToLower().IndexOf("e")==-1)
+						// Exponent markers change the operand layout and could not be replayed,
+						// and neither can one that stopped at "&": a text call starting at its
+						// first word would replay the whole expression as a number.
+						if (firstWord.Level==0 && fmla.ToLower().IndexOf("e")==-1 && w.Value!="&" && !noRecord)
 						{
 							// Level is set to the header index plus 1, which matches w.Level-1 as
 							// read back above.

@@ -64,5 +64,19 @@ End Sub"))
 				Assert.Equal("low", p.Global("sel"));
 			}
 		}
+
+		[Fact]
+		public void ReplayKeepsTextAfterALeadingNumericPart()
+		{
+			using (var p = TestProgram.Load("Sub F(k)\nReturn k * 2 & \"x\"\nEnd Sub"))
+				Assert.Equal("2x4x", p.Call("f", "1") + p.Call("f", "2"));
+		}
+
+		[Fact]
+		public void ReplayKeepsAMinusAfterAnOperator()
+		{
+			using (var p = TestProgram.Load("Sub F(k)\nReturn k * -3\nEnd Sub"))
+				Assert.Equal("-3-6", p.Call("f", "1") + p.Call("f", "2"));
+		}
 	}
 }
