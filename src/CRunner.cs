@@ -834,7 +834,7 @@ namespace Dbasic
 		#region ThrowError
 		public void ThrowError(string message,  int line)
 		{
-			throw (new CException("Line number: " + line.ToString(cul) + "\r\n\r\n" + ((Line)lines[line]).text.Replace("\t","") + "\r\nError description: \r\n" + message));
+			throw (new CException("Line number: " + ((Line)lines[line]).number.ToString(cul) + "\r\n\r\n" + ((Line)lines[line]).text.Replace("\t","") + "\r\nError description: \r\n" + message));
 		
 		}
 		#endregion

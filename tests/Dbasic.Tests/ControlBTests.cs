@@ -78,7 +78,7 @@ End Sub"))
 					Application.DoEvents();
 				Assert.Equal("3", p.Global("n"));
 				Assert.False(((Timer)p.Control("tm2")).Enabled);
-				Assert.StartsWith("Line number: 16\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
+				Assert.StartsWith("Line number: 17\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
 			}
 		}
 

@@ -75,7 +75,7 @@ namespace Dbasic.Tests
 				Raise(p.Control("chk1"), "OnClick", EventArgs.Empty);
 				Raise(p.Control("c2"), "OnClick", EventArgs.Empty);
 				Assert.Equal("chk1c2", p.Global("r"));
-				Assert.StartsWith("Line number: 18", Assert.Throws<CException>(() => p.Call("bad")).Message);
+				Assert.StartsWith("Line number: 21", Assert.Throws<CException>(() => p.Call("bad")).Message);
 			}
 		}
 

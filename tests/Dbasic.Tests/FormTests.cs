@@ -148,7 +148,7 @@ End Sub"))
 					Assert.Equal(Color.Green.ToArgb(), shown.GetPixel(150, 150).ToArgb());
 					Assert.Equal(Color.Blue.ToArgb(), shown.GetPixel(120, 120).ToArgb());
 				}
-				Assert.StartsWith("Line number: 8\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
+				Assert.StartsWith("Line number: 9\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
 			}
 		}
 

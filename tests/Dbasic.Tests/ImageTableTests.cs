@@ -149,7 +149,7 @@ End Sub"))
 				Assert.Equal("b11", p.Global("e"));
 
 				var ex = Assert.Throws<CException>(() => p.Call("bad"));
-				Assert.StartsWith("Line number: 2\r\n", ex.Message);
+				Assert.StartsWith("Line number: 4\r\n", ex.Message);
 
 				p.Call("wipe");
 				Assert.Equal("0,0,-1", p.Global("r"));

@@ -61,7 +61,7 @@ End Sub";
 				Assert.Equal("Main form", p.Global("r6"));
 				Assert.Equal("c1;c1;c2;", p.Global("ev"));
 				var e = Assert.Throws<CException>(() => p.Call("bad"));
-				Assert.Contains("Line number: 37", e.Message);
+				Assert.Contains("Line number: 40", e.Message);
 			}
 		}
 	}

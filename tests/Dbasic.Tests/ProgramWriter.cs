@@ -10,8 +10,8 @@ namespace Dbasic.Tests
 {
 	/// <summary>
 	/// Writes the compiled program file that CBuildDesigner.OpenCompiled3 reads, from a small
-	/// BASIC-like text (../shared/FORMAT.md). Blank, comment and "@" lines are dropped: LineI k,
-	/// the number ThrowError reports, is the k-th code line. Designer records are "@kind
+	/// BASIC-like text (../shared/FORMAT.md). Blank, comment and "@" lines are dropped, and each
+	/// code line keeps its source line number, which ThrowError reports. Designer records are "@kind
 	/// key=value ...", in file order, parents first; "@object name,class" and "@assembly file.dll"
 	/// fill the last blocks.
 	/// </summary>

@@ -78,5 +78,12 @@ End Sub"))
 			using (var p = TestProgram.Load("Sub F(k)\nReturn k * -3\nEnd Sub"))
 				Assert.Equal("-3-6", p.Call("f", "1") + p.Call("f", "2"));
 		}
+
+		[Fact]
+		public void ErrorNamesTheSourceLine()
+		{
+			using (var p = TestProgram.Load("Sub Bad\n' a comment\n\nx = nosuch(1)\nEnd Sub"))
+				Assert.StartsWith("Line number: 4\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
+		}
 	}
 }
