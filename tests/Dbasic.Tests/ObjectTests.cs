@@ -73,7 +73,7 @@ End Sub";
 				// AddEvent moves c1's event, which had a sub, to OnC2 without a second handler.
 				Assert.Equal("c1;c1;c2;c2;", p.Global("ev"));
 				var e = Assert.Throws<CException>(() => p.Call("bad"));
-				Assert.Contains("Line number: 38", e.Message);
+				Assert.Contains("Line number: 41", e.Message);
 			}
 		}
 	}

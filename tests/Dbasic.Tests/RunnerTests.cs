@@ -126,5 +126,26 @@ AppClose
 x = a(9)
 End Sub");
 		}
+
+		[Fact]
+		public void ReplayKeepsTextAfterALeadingNumericPart()
+		{
+			using (var p = TestProgram.Load("Sub F(k)\nReturn k * 2 & \"x\"\nEnd Sub"))
+				Assert.Equal("2x4x", p.Call("f", "1") + p.Call("f", "2"));
+		}
+
+		[Fact]
+		public void ReplayKeepsAMinusAfterAnOperator()
+		{
+			using (var p = TestProgram.Load("Sub F(k)\nReturn k * -3\nEnd Sub"))
+				Assert.Equal("-3-6", p.Call("f", "1") + p.Call("f", "2"));
+		}
+
+		[Fact]
+		public void ErrorNamesTheSourceLine()
+		{
+			using (var p = TestProgram.Load("Sub Bad\n' a comment\n\nx = nosuch(1)\nEnd Sub"))
+				Assert.StartsWith("Line number: 4\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
+		}
 	}
 }
