@@ -445,13 +445,15 @@ namespace Dbasic
 								if (w.Value=="&")
 								{
 									// In numeric mode "&" ends the number. In string mode the next
-									// formula starts after it.
+									// formula starts after it, and the text before it is no operand
+									// of that formula.
 									if (returnType==false)
 									{
 										place.WordI-=1;						
 										goto finishLine;
 									}
 									fmlaStartPlace=place.WordI+1;
+									tempString=null;
 								}
 								else if ("+-/*^()".IndexOf(w.Value)>-1 || w.Value=="mod")
 								{
@@ -894,8 +896,8 @@ namespace Dbasic
 				}
 
 				// The main form is left open here, because closing it is what ends the
-				// application.
-				if(wControl.cControl is Cform && wControl.control != mainForm) {
+				// application. A hidden form has run its close sub already.
+				if(wControl.cControl is Cform && wControl.control != mainForm && ((Form)wControl.control).Visible) {
 					((EnhancedControls.CEnhancedForm)wControl.control).Close();
 				}
 				else if(wControl.cControl is CTimer) {

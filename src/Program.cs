@@ -19,7 +19,9 @@ namespace Dbasic
 			// AppClose, or No in the error box, may have closed the main form during App_Start.
 			if (runner.mainForm != null && !runner.mainForm.IsDisposed)
 				Application.Run(runner.mainForm);
-			runner.CloseProgram();
+			// A file that failed to load never reached StartProgram, so there is nothing to close.
+			if (runner.htStreams != null)
+				runner.CloseProgram();
 		}
 	}
 }

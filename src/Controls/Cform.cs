@@ -384,7 +384,7 @@ namespace Dbasic.Controls
 
 		/// <summary>
 		/// Forms are made only once, so any form but the main one is hidden instead, to be shown
-		/// again, until CloseProgram closes it. Its close sub runs all the same.
+		/// again; CloseProgram closes only those still showing. Its close sub runs all the same.
 		/// </summary>
 		private void Closing(object sender, CancelEventArgs e)
 		{

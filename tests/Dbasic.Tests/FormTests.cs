@@ -159,7 +159,7 @@ End Sub"))
 		[Fact]
 		public void EventsRunTheirSubsWithTheirArguments()
 		{
-			using (var p = TestProgram.Load(@"@form name=form1 text=""E"" pic="""" back=-1
+			var p = TestProgram.Load(@"@form name=form1 text=""E"" pic="""" back=-1
 Sub Globals
 r = """"
 End Sub
@@ -191,7 +191,8 @@ r = r & ""c"" & sender & "";""
 End Sub
 Sub Moved(x, y)
 r = r & ""m"" & x & "","" & y & sender & "";""
-End Sub"))
+End Sub");
+			using (p)
 			{
 				var form1 = p.Control("form1");
 				Raise(form1, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 7, 0));
@@ -202,7 +203,10 @@ End Sub"))
 				// Only the main form is closed; form2 is hidden, and shown again.
 				Assert.Equal("d5,7form1;u6,8;kqform1;m3,4form2;cform2;cform1;", p.Global("r"));
 				Assert.True(((Form)p.Control("form2")).Visible);
+				((Form)p.Control("form2")).Close();
 			}
+			// The end of the program does not run a hidden form's close sub again.
+			Assert.Equal("d5,7form1;u6,8;kqform1;m3,4form2;cform2;cform1;cform2;", p.Global("r"));
 		}
 	}
 }

@@ -137,8 +137,12 @@ End Sub");
 		[Fact]
 		public void ReplayKeepsAMinusAfterAnOperator()
 		{
-			using (var p = TestProgram.Load("Sub F(k)\nReturn k * -3\nEnd Sub"))
+			using (var p = TestProgram.Load("Sub F(k)\nReturn k * -3\nEnd Sub\nSub G(k)\nReturn \"c\" & -(k + 1) & \"d\" & \"a\" & -k\nEnd Sub"))
+			{
 				Assert.Equal("-3-6", p.Call("f", "1") + p.Call("f", "2"));
+				// Nor is the text before an "&" the left operand of a minus after it.
+				Assert.Equal("c-2da-1c-3da-2", p.Call("g", "1") + p.Call("g", "2"));
+			}
 		}
 
 		[Fact]
