@@ -809,9 +809,10 @@ namespace Dbasic
 				StartSub(ref nullPlace, nullVars, ref nullLocals, p);
 
 			}
-			catch
+			catch(Exception x)
 			{	
 				Cursor.Current=Cursors.Default;
+				ShowError(x, "app_start");
 
 				return;
 			}

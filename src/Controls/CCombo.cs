@@ -205,8 +205,8 @@ namespace Dbasic.Controls
 					}
 				}
 			}
-			// An unknown property returns an empty result that does not carry the current place.
-			return new MethodReturn();
+			// An unknown property returns an empty result at the current place.
+			return new MethodReturn(place);
 		}
 		
 		#endregion

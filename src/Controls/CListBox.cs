@@ -20,8 +20,8 @@ public class CListBox:CControls  {
 
 	  /// <summary>
 	  /// Parses "name.property" from place; on assignment the extra word skipped after the property
-	  /// is the assignment token. Unknown properties fall through to an empty MethodReturn, which
-	  /// carries no position.
+	  /// is the assignment token. Unknown properties fall through to an empty MethodReturn at the
+	  /// current place.
 	  /// </summary>
 	  protected override MethodReturn Property(string name,Place place, bool 
 		  assign, ref Locals locals ){
@@ -172,7 +172,7 @@ public class CListBox:CControls  {
 				}
 
 			  }
-			  return new MethodReturn();
+			  return new MethodReturn(place);
 	  }
 
 

@@ -84,7 +84,7 @@ public class CNumUpDown:CControls  {
 
 		  
 		  }
-		  return new MethodReturn();
+		  return new MethodReturn(place);
 	  }  
 
 

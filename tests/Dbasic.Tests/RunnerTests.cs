@@ -130,14 +130,14 @@ End Sub");
 		[Fact]
 		public void ReplayKeepsTextAfterALeadingNumericPart()
 		{
-			using (var p = TestProgram.Load("Sub F(k)\nReturn k * 2 & \"x\"\nEnd Sub"))
+			using (var p = TestProgram.Load("Sub App_Start\nEnd Sub\nSub F(k)\nReturn k * 2 & \"x\"\nEnd Sub"))
 				Assert.Equal("2x4x", p.Call("f", "1") + p.Call("f", "2"));
 		}
 
 		[Fact]
 		public void ReplayKeepsAMinusAfterAnOperator()
 		{
-			using (var p = TestProgram.Load("Sub F(k)\nReturn k * -3\nEnd Sub\nSub G(k)\nReturn \"c\" & -(k + 1) & \"d\" & \"a\" & -k\nEnd Sub"))
+			using (var p = TestProgram.Load("Sub App_Start\nEnd Sub\nSub F(k)\nReturn k * -3\nEnd Sub\nSub G(k)\nReturn \"c\" & -(k + 1) & \"d\" & \"a\" & -k\nEnd Sub"))
 			{
 				Assert.Equal("-3-6", p.Call("f", "1") + p.Call("f", "2"));
 				// Nor is the text before an "&" the left operand of a minus after it.
@@ -148,7 +148,7 @@ End Sub");
 		[Fact]
 		public void ErrorNamesTheSourceLine()
 		{
-			using (var p = TestProgram.Load("Sub Bad\n' a comment\n\nx = nosuch(1)\nEnd Sub"))
+			using (var p = TestProgram.Load("Sub Bad\n' a comment\n\nx = nosuch(1)\nEnd Sub\nSub App_Start\nEnd Sub"))
 				Assert.StartsWith("Line number: 4\r\n", Assert.Throws<CException>(() => p.Call("bad")).Message);
 		}
 	}
