@@ -811,7 +811,6 @@ namespace Dbasic
 			}
 			catch(Exception x)
 			{	
-				Cursor.Current=Cursors.Default;
 				ShowError(x, "app_start");
 
 				return;
