@@ -360,10 +360,6 @@ namespace Dbasic
 
 		public RunReturn RunCode(Place place, bool returnType, bool stopAtEndOfLine,ref Locals locals)
 		{
-			if (returnType==true)
-			{
-				return RunCode(place,returnType,stopAtEndOfLine, new System.Text.StringBuilder(),-1,ref locals);
-			}
 			return RunCode(place,returnType,stopAtEndOfLine, new System.Text.StringBuilder(),-1,ref locals);
 		}
 
@@ -1011,13 +1007,13 @@ namespace Dbasic
 		public bool Condition(ref Place place,ref Locals locals)
 		{
 			string leftSide,compare,rightSide;
-			Place fchars,fnums;
+			Place lFirstPlace,rFirstPlace;
 			
-			ConditionMethod(ref place,ref locals,out leftSide,out compare,out rightSide,out fchars,out fnums);
+			ConditionMethod(ref place,ref locals,out leftSide,out compare,out rightSide,out lFirstPlace,out rFirstPlace);
 
 			bool retValue; 
 
-			retValue = Compare(leftSide,compare,rightSide,fchars,fnums);
+			retValue = Compare(leftSide,compare,rightSide,lFirstPlace,rFirstPlace);
 
 			// Or and and are applied strictly from left to right, with no precedence, and both
 			// sides are always worked out. For example, a or b and c is worked out as (a or b) and
@@ -1028,16 +1024,16 @@ namespace Dbasic
 				if (w.Value=="or")
 				{
 					place.WordI+=1;
-					ConditionMethod(ref place,ref locals,out leftSide,out compare,out rightSide,out fchars,out fnums);
+					ConditionMethod(ref place,ref locals,out leftSide,out compare,out rightSide,out lFirstPlace,out rFirstPlace);
 
-					retValue|=Compare(leftSide,compare,rightSide,fchars,fnums);
+					retValue|=Compare(leftSide,compare,rightSide,lFirstPlace,rFirstPlace);
 				}
 				else if (w.Value=="and")
 				{
 					place.WordI+=1;
-					ConditionMethod(ref place,ref locals,out leftSide,out compare,out rightSide,out fchars,out fnums);
+					ConditionMethod(ref place,ref locals,out leftSide,out compare,out rightSide,out lFirstPlace,out rFirstPlace);
 
-					retValue&=Compare(leftSide,compare,rightSide,fchars,fnums);
+					retValue&=Compare(leftSide,compare,rightSide,lFirstPlace,rFirstPlace);
                                      
 				}
 				else
@@ -1049,89 +1045,85 @@ namespace Dbasic
 			return retValue;
 		}
 
-		private void ConditionMethod(ref Place place,ref Locals locals,out string llSide, out string comp, out string rrSide,out Place lFirstPlace, out Place rFirstPlace)
+		private void ConditionMethod(ref Place place,ref Locals locals,out string leftSide, out string compare, out string rightSide,out Place lFirstPlace, out Place rFirstPlace)
 		{
 			lFirstPlace=new Place(place.LineI,place.WordI+1,0);
 			RunReturn ret=RunCode(place,true,true,ref locals);
 			place=ret.place;
-			llSide=ret.vString;
-			comp=nextWord(true,ref place).Value;
+			leftSide=ret.vString;
+			compare=nextWord(true,ref place).Value;
 			rFirstPlace=new Place(place.LineI,place.WordI+1,0);
 			ret=RunCode(place,true,true,ref locals);
 			place=ret.place;
-			rrSide=ret.vString;
+			rightSide=ret.vString;
 		}
 
 		private bool Compare(string leftSide,string compareString,string rightSide,Place lFirstPlace,Place rFirstPlace) 
 		{			
        
-            while (true)		// do
+			switch(compareString)
 			{
-				switch(compareString)
-				{
-					// For ordered comparisons an empty value counts as 0.
-					case ">":
-						if (leftSide=="") leftSide="0";
-						if (rightSide=="") rightSide="0";
+				// For ordered comparisons an empty value counts as 0.
+				case ">":
+					if (leftSide=="") leftSide="0";
+					if (rightSide=="") rightSide="0";
                         
-										
-						return double.Parse(leftSide,cul)>double.Parse(rightSide,cul);
-						
-					case "<":
-						if (leftSide=="") leftSide="0";
-						if (rightSide=="") rightSide="0";
-						return double.Parse(leftSide,cul)<double.Parse(rightSide,cul);
-						
-						
-					case "=":
-						// A variable that was never set ("") is treated as equal to "0". Other
-						// comparisons of equality are plain string matches, so "1.0" does not
-						// equal "1".
-						if ((leftSide=="0" || rightSide=="0") && ((leftSide=="" && GetWord(lFirstPlace.LineI,lFirstPlace.WordI).wordType==Word.WordType.Variable) || (rightSide=="" && GetWord(rFirstPlace.LineI,rFirstPlace.WordI).wordType==Word.WordType.Variable)))
-						{
-							return true;
-						}
-						
-												
-						return (leftSide==rightSide);
-						
-					case "<>":
-						if ((leftSide=="0" || rightSide=="0") && ((leftSide=="" && GetWord(lFirstPlace.LineI,lFirstPlace.WordI).wordType==Word.WordType.Variable) || (rightSide=="" && GetWord(rFirstPlace.LineI,rFirstPlace.WordI).wordType==Word.WordType.Variable)))
-						{
-							return false;
-						}
-						
-						return (leftSide!=rightSide);
-						
-					case "<=":
-					case "=<":
+									
+					return double.Parse(leftSide,cul)>double.Parse(rightSide,cul);
 					
-						if (leftSide=="") leftSide="0";
-						if (rightSide=="") rightSide="0";
-						return double.Parse(leftSide,cul)<=double.Parse(rightSide,cul);
-						
-						
-					case ">=":
-					case "=>":
+				case "<":
+					if (leftSide=="") leftSide="0";
+					if (rightSide=="") rightSide="0";
+					return double.Parse(leftSide,cul)<double.Parse(rightSide,cul);
 					
-						if (leftSide=="") leftSide="0";
-						if (rightSide=="") rightSide="0";
-						return double.Parse(leftSide,cul)>=double.Parse(rightSide,cul);
-						
-						
-				}
-				break;
+					
+				case "=":
+					// A variable that was never set ("") is treated as equal to "0". Other
+					// comparisons of equality are plain string matches, so "1.0" does not
+					// equal "1".
+					if ((leftSide=="0" || rightSide=="0") && ((leftSide=="" && GetWord(lFirstPlace.LineI,lFirstPlace.WordI).wordType==Word.WordType.Variable) || (rightSide=="" && GetWord(rFirstPlace.LineI,rFirstPlace.WordI).wordType==Word.WordType.Variable)))
+					{
+						return true;
+					}
+					
+											
+					return (leftSide==rightSide);
+					
+				case "<>":
+					if ((leftSide=="0" || rightSide=="0") && ((leftSide=="" && GetWord(lFirstPlace.LineI,lFirstPlace.WordI).wordType==Word.WordType.Variable) || (rightSide=="" && GetWord(rFirstPlace.LineI,rFirstPlace.WordI).wordType==Word.WordType.Variable)))
+					{
+						return false;
+					}
+					
+					return (leftSide!=rightSide);
+					
+				case "<=":
+				case "=<":
+				
+					if (leftSide=="") leftSide="0";
+					if (rightSide=="") rightSide="0";
+					return double.Parse(leftSide,cul)<=double.Parse(rightSide,cul);
+					
+					
+				case ">=":
+				case "=>":
+				
+					if (leftSide=="") leftSide="0";
+					if (rightSide=="") rightSide="0";
+					return double.Parse(leftSide,cul)>=double.Parse(rightSide,cul);
+					
+					
 			}
 			ThrowError("Not a comparision character.",lFirstPlace.LineI);
 			return false;
 		}
 
 
-		public Word nextWord(bool procceed,ref Place place)
+		public Word nextWord(bool proceed,ref Place place)
 		{
 			Line line=(Line)lines[place.LineI];
 			Word w;
-			if (procceed==true)
+			if (proceed==true)
 			{
 				place.WordI+=1;
 				w=(Word)line.words[place.WordI];
@@ -1143,12 +1135,12 @@ namespace Dbasic
 			return w;
 		}
 		
-		public Word nextWordLine(bool procceed,ref Place place,bool jumpLines)
+		public Word nextWordLine(bool proceed,ref Place place,bool jumpLines)
 		{
 			Line line=(Line)lines[place.LineI];
 			Place np=place;
 			// Moves to the next line when jumpLines is set or when the current line has no words
-			// left. The ref place moves only if procceed is set.
+			// left. The ref place moves only if proceed is set.
 			if (jumpLines && place.WordI>=0 || np.WordI>=line.words.Count-1)
 			{
 				np.LineI+=1;
@@ -1156,7 +1148,7 @@ namespace Dbasic
 				np.WordI=-1;
 			}
 			np.WordI+=1;
-			if (procceed==true)
+			if (proceed==true)
 			{
 				place=np;
 			}
@@ -1232,10 +1224,10 @@ namespace Dbasic
 				if (nextWord(false,ref place).Value==",")
 				{
 					place.WordI+=1;
-					Word ccc=nextWord(false,ref place);
+					Word flagWord=nextWord(false,ref place);
 					// A following b, bf or f is a drawing flag, not a colour part. It is left for
 					// the caller to read.
-					if (ccc.Value=="b" || ccc.Value=="bf" || ccc.Value=="f")
+					if (flagWord.Value=="b" || flagWord.Value=="bf" || flagWord.Value=="f")
 					{
 						place.WordI-=1;
 						return Color.FromArgb(alpha);
@@ -1316,10 +1308,10 @@ namespace Dbasic
 						}
 						else
 						{
-							Bitmap b8=(Bitmap)((IImage)obj).ReturnImage;
+							Bitmap image=(Bitmap)((IImage)obj).ReturnImage;
 							// A copy is handed back, so the caller may dispose it without harming
 							// the control's image.
-							return new Bitmap(( Image)b8);
+							return new Bitmap(image);
 						}
 
 					}
@@ -1333,7 +1325,7 @@ namespace Dbasic
 
 		#region SharedProperties
 
-		public MethodReturn SharedProperties(Control cmb,string property,ref Place place,bool assign,ref Locals locals)
+		public MethodReturn SharedProperties(Control control,string property,ref Place place,bool assign,ref Locals locals)
 		{
 			// An unknown property falls through to a do-nothing return.
 			switch (htSharedProperties.ContainsKey(property) ? property : null)
@@ -1344,25 +1336,25 @@ namespace Dbasic
 					{
 						RunReturn ret=RunCode(place,true,true,ref locals);
 						place=ret.place;
-						cmb.Text=ret.vString;
+						control.Text=ret.vString;
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.Text,0);
+					return new MethodReturn(place,control.Text,0);
 				
 
 				case "focus":
 
-						cmb.Focus();
+						control.Focus();
 						return new MethodReturn(place);
 
 				case "refresh":
 
-					cmb.Refresh();
+					control.Refresh();
 					return new MethodReturn(place);
 
 				case "bringtofront":
 
-					cmb.BringToFront();
+					control.BringToFront();
 					return new MethodReturn(place);
 					
 				case "width":
@@ -1370,11 +1362,11 @@ namespace Dbasic
 					{
 						RunReturn ret=RunCode(place,false,true,ref locals);
 						place=ret.place;
-						cmb.Width=(int)ret.vDouble;
+						control.Width=(int)ret.vDouble;
                         
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.Width.ToString(cul),0);
+					return new MethodReturn(place,control.Width.ToString(cul),0);
 				
 
 				case "height":
@@ -1383,25 +1375,25 @@ namespace Dbasic
 					{
 						RunReturn ret=RunCode(place,false,true,ref locals);
 						place=ret.place;
-						cmb.Height=(int)ret.vDouble;
+						control.Height=(int)ret.vDouble;
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.Height.ToString(cul),0);
+					return new MethodReturn(place,control.Height.ToString(cul),0);
 
 
 				case "dispose":
 
-					cmb.Dispose();
+					control.Dispose();
 						
 					// The name is read after Dispose, and the control is removed so that later
 					// lookups no longer find it.
-					string cmbName=((IEnhancedControl)cmb).propName;
-					htControls.Remove(cmbName);
+					string controlName=((IEnhancedControl)control).propName;
+					htControls.Remove(controlName);
 					return new MethodReturn(place);
 			
 				case "name":
 
-					return new MethodReturn(place,((IEnhancedControl)cmb).propName.ToString(cul),0);
+					return new MethodReturn(place,((IEnhancedControl)control).propName,0);
 				
 
 				case "left":
@@ -1410,10 +1402,10 @@ namespace Dbasic
 					{
 						RunReturn ret=RunCode(place,false,true,ref locals);
 						place=ret.place;
-						cmb.Left=(int)ret.vDouble;
+						control.Left=(int)ret.vDouble;
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.Left.ToString(cul),0);
+					return new MethodReturn(place,control.Left.ToString(cul),0);
 				
 
 				case "top":
@@ -1422,10 +1414,10 @@ namespace Dbasic
 					{
 						RunReturn ret=RunCode(place,false,true,ref locals);
 						place=ret.place;
-						cmb.Top=(int)ret.vDouble;
+						control.Top=(int)ret.vDouble;
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.Top.ToString(cul),0);
+					return new MethodReturn(place,control.Top.ToString(cul),0);
 				
 
 				case "visible":
@@ -1437,12 +1429,12 @@ namespace Dbasic
 						// Only true, false, 1 or 0 are accepted. Anything else is a syntax error.
 						if (ret.vString=="false" || ret.vString=="0")
 						{
-							cmb.Visible=false;
+							control.Visible=false;
 							return new MethodReturn(place);
 						}
 						else if (ret.vString=="true" || ret.vString=="1")
 						{
-							cmb.Visible=true;
+							control.Visible=true;
 							return new MethodReturn(place);
 						}
 						else
@@ -1453,7 +1445,7 @@ namespace Dbasic
 					}
 					else
 					{
-						return new MethodReturn(place,cmb.Visible.ToString(cul).ToLower(),0);
+						return new MethodReturn(place,control.Visible.ToString(cul).ToLower(),0);
 					}
 					break;
 
@@ -1466,12 +1458,12 @@ namespace Dbasic
 
 						if (ret.vString=="false" || ret.vString=="0")
 						{
-							cmb.Enabled=false;
+							control.Enabled=false;
 							return new MethodReturn(place);
 						}
 						else if (ret.vString=="true" || ret.vString=="1")
 						{
-							cmb.Enabled=true;
+							control.Enabled=true;
 							return new MethodReturn(place);
 						}
 						else
@@ -1482,25 +1474,25 @@ namespace Dbasic
 					}
 					else
 					{
-						return new MethodReturn(place,cmb.Enabled.ToString(cul).ToLower(),0);
+						return new MethodReturn(place,control.Enabled.ToString(cul).ToLower(),0);
 					}
 					break;
 				case "color":
 
 					if (assign==true)
 					{
-						cmb.BackColor=GetColor(ref place,ref locals);
+						control.BackColor=GetColor(ref place,ref locals);
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.BackColor.ToArgb().ToString(cul),0);
+					return new MethodReturn(place,control.BackColor.ToArgb().ToString(cul),0);
 				case "fontcolor":
 
 					if (assign==true)
 					{
-						cmb.ForeColor=GetColor(ref place,ref locals);
+						control.ForeColor=GetColor(ref place,ref locals);
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.ForeColor.ToArgb().ToString(cul),0);
+					return new MethodReturn(place,control.ForeColor.ToArgb().ToString(cul),0);
 				
 
 				case "fontsize":
@@ -1509,10 +1501,10 @@ namespace Dbasic
 					{
 						RunReturn ret=RunCode(place,false,true,ref locals);
 						place=ret.place;
-						cmb.Font=new Font(cmb.Font.Name,(float)ret.vDouble,cmb.Font.Style);
+						control.Font=new Font(control.Font.Name,(float)ret.vDouble,control.Font.Style);
 						return new MethodReturn(place);
 					}						
-					return new MethodReturn(place,cmb.Font.Size.ToString(cul),0);
+					return new MethodReturn(place,control.Font.Size.ToString(cul),0);
 
 			}
 
@@ -1553,9 +1545,9 @@ namespace Dbasic
 		private const int mul=3;
 		private const int div=4;
 		private const int exp=5;
-		private const int F=15;
-		private const int f=16;
-		private const int m=17;
+		private const int ePlus=15;
+		private const int eMinus=16;
+		private const int mod=17;
 
 	/// <summary>
 	/// Flattens an infix formula into Num/Opr slots with a priority per operator, for calcFormula.
@@ -1703,7 +1695,7 @@ namespace Dbasic
 	private double calcFormula(bool storeSolved)
 	{
 		int p,i;
-		double rezzz=0;
+		double result=0;
 
 		if (storeSolved)
 		{
@@ -1722,7 +1714,7 @@ namespace Dbasic
 					// Operand i+1 is now merged into i. Later operators that touch i+1 follow this
 					// link to the slot that really holds the value.
 					Num[i+1].owned=i;
-					rezzz=Num[1].val;
+					result=Num[1].val;
 				}
 			}
 		}
@@ -1733,7 +1725,7 @@ namespace Dbasic
 		// pMAX is a field, so it is reset here to keep a later formula from starting at a stale
 		// priority.
 		pMAX=0;
-		return rezzz;
+		return result;
 	}
 
 		/// <summary>
@@ -1772,13 +1764,13 @@ namespace Dbasic
 				case exp:
 					Num[a].val=Math.Pow(Num[a].val,Num[b].val);
 					break;
-				case F:
+				case ePlus:
 					Num[a].val*=Math.Pow(10,Num[b].val);
 					break;
-				case f:
+				case eMinus:
 					Num[a].val*=Math.Pow(10,-Num[b].val);
 					break;
-				case m:
+				case mod:
 					Num[a].val%=Num[b].val;
 					break;
 			}
@@ -1802,11 +1794,11 @@ namespace Dbasic
 			case '^':
 				return exp;
 			case 'F':
-				return F;
+				return ePlus;
 			case 'f':
-				return f;
+				return eMinus;
 			case 'm':
-				return m;
+				return mod;
 			default:
 				return -1;
 			}
@@ -1825,12 +1817,12 @@ namespace Dbasic
 					return 0;
 				case mul:
 				case div:
-				case m:
+				case mod:
 					return 1;
 				case exp:
 					return 2;
-				case F:
-				case f:
+				case ePlus:
+				case eMinus:
 					return 3;
 				default:
 					return -1;
@@ -1844,7 +1836,7 @@ namespace Dbasic
 		/// </summary>
 		private void calcSolvedBinOpr(int a,int opr,int b,double[] sNum)
 		{
-			sNum[a]=calcSimpleBinOpr(sNum[a],opr==m ? 'm' : " +-*/^"[opr],sNum[b]);
+			sNum[a]=calcSimpleBinOpr(sNum[a],opr==mod ? 'm' : " +-*/^"[opr],sNum[b]);
 		}
 
 		private double calcSimpleBinOpr(double a,char opr,double b)
@@ -2024,7 +2016,6 @@ namespace Dbasic
 								alVars.Add(ret.vString);
 
 								w=nextWord(true,ref currentPlace);
-								k++;
 								if (w.Value==")")
 								{
 									parenthesis--;
@@ -2036,7 +2027,6 @@ namespace Dbasic
 							}
 
 							vars=new string[alVars.Count];
-							k=0;
 							foreach(string s in alVars)
 							{
 								vars[k]=s;
@@ -2154,8 +2144,7 @@ namespace Dbasic
 								subsPlace=gotoPlace;
 								continue; //goto
 							}			
-							Place retPlace=ReturnPlace;
-							runret=RunCode(retPlace,true,true,ref locals);
+							runret=RunCode(ReturnPlace,true,true,ref locals);
 							returnOfSub=runret.vString;
 						}
 					}
