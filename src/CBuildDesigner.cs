@@ -90,20 +90,19 @@ namespace Dbasic
                 }
                 //------------------get all lines and words--------
 
-                int ln, wordCount;
-                Line ll;
+                int wordCount;
+                Line line;
                 // Word is assigned by value into each list slot, so reusing one variable across
                 // iterations gives separate entries.
                 w = new Word();
                 totWord = br.ReadInt32();
                 for (i = 0; i < totWord; i++)
                 {
-                    ln = br.ReadInt32();
-                    ll = new Line();
-                    ll.number = ln;
-                    ll.text = "";
+                    line = new Line();
+                    line.number = br.ReadInt32();
+                    line.text = "";
                     wordCount = br.ReadInt32();
-                    ll.words = new ArrayList(wordCount);
+                    line.words = new ArrayList(wordCount);
                     for (int j = 0; j < wordCount; j++)
                     {
                         w.Level = 0;
@@ -128,9 +127,9 @@ namespace Dbasic
                                 w.Value = "\r\n";
                             w.KeyWord = 0;
                         }
-                        ll.words.Add(w);
+                        line.words.Add(w);
                     }
-                    CRunner.lines.Add(ll);
+                    CRunner.lines.Add(line);
                 }
 
                 // Length of the designer block. The 8 is subtracted because the length value
@@ -142,14 +141,14 @@ namespace Dbasic
                 // program has started.
                 br.BaseStream.Seek(skipDesigner - 8, SeekOrigin.Current);
 
-                DecompileAlGotoWords();
+                ReadAlGotoWords();
 
                 CRunner.objectsText = br.ReadString();
                 int alAssemblyCount = br.ReadInt32();
                 // The list belongs to this file only, so a runner that loads another program does
                 // not load the previous program's libraries again.
                 CRunner.alAssembly.Clear();
-                for (int w1 = 0; w1 < alAssemblyCount; w1++)
+                for (int j = 0; j < alAssemblyCount; j++)
                 {
                     CRunner.alAssembly.Add(br.ReadString());
                 }
@@ -169,10 +168,10 @@ namespace Dbasic
         /// Reads the jump table until the end marker 888. Any other unknown command code is skipped
         /// without reading further, so it must carry no data.
         /// </summary>
-        private void DecompileAlGotoWords()
+        private void ReadAlGotoWords()
         {
             int cmd;
-            int lineLength = 0;
+            int entryCount = 0;
             ArrayList alGotoWords = CRunner.alGotoWords;
 
             while ((cmd = br.ReadInt32()) != 888)
@@ -181,11 +180,11 @@ namespace Dbasic
                 {
                     case 1:
                         Place v;
-                        lineLength = br.ReadInt32();
+                        entryCount = br.ReadInt32();
                         // Stores the entry count first, then name and Place pairs. The loop steps
                         // by 2, so a count of 4 reads two pairs and adds 5 items in total.
-                        alGotoWords.Add(lineLength);
-                        for (int i = 0; i < lineLength; i += 2)
+                        alGotoWords.Add(entryCount);
+                        for (int i = 0; i < entryCount; i += 2)
                         {
                             alGotoWords.Add(br.ReadString());
                             v = new Place(br.ReadInt32(), br.ReadInt32(), 0);
