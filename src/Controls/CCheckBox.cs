@@ -166,10 +166,10 @@ namespace Dbasic.Controls
 		/// <summary>
 		/// Only click is routed for check boxes.
 		/// </summary>
-		private void AddEvents(CEnhancedCheckBox rdo)
+		private void AddEvents(CEnhancedCheckBox chb)
 		{
-			if(CRunner.htSubs.Contains(rdo.name+"_click"))
-				rdo.Click += new EventHandler(Click);
+			if(CRunner.htSubs.Contains(chb.name+"_click"))
+				chb.Click += new EventHandler(Click);
 		}
 
 		public override void AddRunTimeEvent(object sender, string eventName)

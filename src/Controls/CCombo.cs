@@ -269,15 +269,15 @@ namespace Dbasic.Controls
 			return new MethodReturn(place);
 		}
 
-		private void AddEvents(CEnhancedCombo txt)
+		private void AddEvents(CEnhancedCombo cmb)
 		{
-			if(CRunner.htSubs.Contains(txt.name+"_selectionchanged"))
-				txt.SelectedIndexChanged += new EventHandler(
+			if(CRunner.htSubs.Contains(cmb.name+"_selectionchanged"))
+				cmb.SelectedIndexChanged += new EventHandler(
 					SelectedIndexChanged);
-			if(CRunner.htSubs.Contains(txt.name+"_gotfocus"))
-				txt.GotFocus += new EventHandler(GotFocus);
-			if(CRunner.htSubs.Contains(txt.name+"_lostfocus"))
-				txt.LostFocus += new EventHandler(LostFocus);
+			if(CRunner.htSubs.Contains(cmb.name+"_gotfocus"))
+				cmb.GotFocus += new EventHandler(GotFocus);
+			if(CRunner.htSubs.Contains(cmb.name+"_lostfocus"))
+				cmb.LostFocus += new EventHandler(LostFocus);
 		}
 
 		public override void AddRunTimeEvent(object sender, string eventName)

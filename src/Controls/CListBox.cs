@@ -27,7 +27,7 @@ public class CListBox:CControls  {
 		  assign, ref Locals locals ){
 
 		CEnhancedListBox listBox;
-		RunReturn newOb;
+		RunReturn rr;
 		String property;
 		int x;
 
@@ -56,10 +56,10 @@ public class CListBox:CControls  {
 					// The flags passed to RunCode pick a string result here and a numeric one for
 					// index arguments. Each call returns the position after the expression, and
 					// the WordI++ that follows steps past the closing ")".
-					newOb=CRunner.RunCode(place, true,true,ref locals );
-					place = newOb.place;
+					rr=CRunner.RunCode(place, true,true,ref locals );
+					place = rr.place;
 					place.WordI++;
-					listBox.Items.Add(newOb.vString);
+					listBox.Items.Add(rr.vString);
 					return new  MethodReturn(place);
 				}
 				case "insert":  {
@@ -68,17 +68,17 @@ public class CListBox:CControls  {
 					if (tmp.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 			
-					newOb=CRunner.RunCode(place, false,true,ref locals );
-					place = newOb.place;
+					rr=CRunner.RunCode(place, false,true,ref locals );
+					place = rr.place;
 					place.WordI++;
 					// The index is truncated toward zero, so 2.9 inserts at 2.
-					x=(int)newOb.vDouble;
+					x=(int)rr.vDouble;
 
-					newOb=CRunner.RunCode(place, true,true,ref locals );
-					place = newOb.place;
+					rr=CRunner.RunCode(place, true,true,ref locals );
+					place = rr.place;
 					place.WordI++;
 
-					listBox.Items.Insert(x,newOb.vString);
+					listBox.Items.Insert(x,rr.vString);
 					return new  MethodReturn(place);
 				}
 				case "count":
@@ -90,15 +90,15 @@ public class CListBox:CControls  {
 					if (tmp.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 
-					newOb=CRunner.RunCode(place, false,true,ref locals );
-					place = newOb.place;
+					rr=CRunner.RunCode(place, false,true,ref locals );
+					place = rr.place;
 
 					place.WordI++;
 					// selectionEvent is turned off around removals and item replacement so the
 					// selection change they cause does not run the script's _selectionchanged sub.
 					// It is restored after the call on the normal path only.
 					listBox.selectionEvent = false;
-					listBox.Items.RemoveAt( (int) newOb.vDouble);
+					listBox.Items.RemoveAt( (int) rr.vDouble);
 					listBox.selectionEvent = true;
 					return new  MethodReturn(place);
 				}
@@ -108,11 +108,11 @@ public class CListBox:CControls  {
 					if (tmp.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 
-					newOb=CRunner.RunCode(place, true,true,ref locals );
-					place = newOb.place;
+					rr=CRunner.RunCode(place, true,true,ref locals );
+					place = rr.place;
 					place.WordI++;
 					listBox.selectionEvent = false;
-					listBox.Items.Remove( newOb.vString);
+					listBox.Items.Remove( rr.vString);
 					listBox.selectionEvent = true;
 					return new  MethodReturn(place);
 				}
@@ -121,9 +121,9 @@ public class CListBox:CControls  {
 					// Setting SelectedIndex leaves selectionEvent on, so a script assignment does
 					// raise _selectionchanged.
 					if (assign) {
-						newOb=CRunner.RunCode(place, false,true,ref locals );
-						place = newOb.place;
-						listBox.SelectedIndex = (int)newOb.vDouble;
+						rr=CRunner.RunCode(place, false,true,ref locals );
+						place = rr.place;
+						listBox.SelectedIndex = (int)rr.vDouble;
 
 						return new  MethodReturn(place);
 					}
@@ -142,16 +142,16 @@ public class CListBox:CControls  {
 
 					if (assign) {
 
-						newOb = CRunner.RunCode(place, false,true,ref locals );
-						place = newOb.place;
-						x=(int)newOb.vDouble;
+						rr = CRunner.RunCode(place, false,true,ref locals );
+						place = rr.place;
+						x=(int)rr.vDouble;
 						place.WordI++;// )
 						
 						place.WordI++;// =
-						newOb=CRunner.RunCode(place, true,true,ref locals );
-						place = newOb.place;
+						rr=CRunner.RunCode(place, true,true,ref locals );
+						place = rr.place;
 						listBox.selectionEvent = false;
-						listBox.Items[x] = newOb.vString;
+						listBox.Items[x] = rr.vString;
 						listBox.selectionEvent = true;
 
 						return new  MethodReturn(place);
@@ -161,9 +161,9 @@ public class CListBox:CControls  {
 						// was consumed earlier.
 						place.WordI++;// (
 
-						newOb=CRunner.RunCode(place, false,true, ref locals);
-						place = newOb.place;
-						x=(int)newOb.vDouble;
+						rr=CRunner.RunCode(place, false,true, ref locals);
+						place = rr.place;
+						x=(int)rr.vDouble;
 						place.WordI++;// )
 						return new MethodReturn(place,listBox.Items[x].ToString(),0);			
 
@@ -182,44 +182,44 @@ public class CListBox:CControls  {
 	  /// top, width and height, each expression followed by one skipped separator word. The colours
 	  /// stay fixed at black on white.
 	  /// </summary>
-	  public  MethodReturn addCombo(Place place, ref Locals locals)
+	  public  MethodReturn addListBox(Place place, ref Locals locals)
 	  {
 			CEnhancedListBox listBox;
-			RunReturn newOb;
+			RunReturn rr;
 			String name;
 			String formName;
 			int left, top,width, height;
 			Color foreGround= Color.Black;
 
-		place.WordI++;// got Combo,
+		place.WordI++;// got ListBox,
 		formName = CRunner.nextWord(true,ref place).Value;
 
 		place.WordI++; // got "at"
-		newOb=CRunner.RunCode(place, true,true,ref locals );
-		place = newOb.place;
+		rr=CRunner.RunCode(place, true,true,ref locals );
+		place = rr.place;
 		// Names are stored lowercase so later lookups and the "<name>_event" sub keys match
 		// whatever case the script used.
-		name = newOb.vString.ToLower();
+		name = rr.vString.ToLower();
 
 		place.WordI++; // got "LEFT"
-		newOb=CRunner.RunCode(place, false,true,ref locals );
-		place = newOb.place;
-		left = (int)(newOb.vDouble);
+		rr=CRunner.RunCode(place, false,true,ref locals );
+		place = rr.place;
+		left = (int)(rr.vDouble);
 
 		place.WordI++; // got "Top",
-		newOb=CRunner.RunCode(place, false,true,ref locals );
-		place = newOb.place;
-		top = (int)(newOb.vDouble);
+		rr=CRunner.RunCode(place, false,true,ref locals );
+		place = rr.place;
+		top = (int)(rr.vDouble);
 
 		place.WordI++; // got "Width",
-		newOb=CRunner.RunCode(place, false,true,ref locals );
-		place = newOb.place;
-		width = (int)(newOb.vDouble);
+		rr=CRunner.RunCode(place, false,true,ref locals );
+		place = rr.place;
+		width = (int)(rr.vDouble);
 
 		place.WordI++; // got "height",
-		newOb=CRunner.RunCode(place, false,true,ref locals );
-		place = newOb.place;
-		height = (int)(newOb.vDouble);
+		rr=CRunner.RunCode(place, false,true,ref locals );
+		place = rr.place;
+		height = (int)(rr.vDouble);
 
 		Color backGround =Color.White;
 		place.WordI++; // got "BackColour"
@@ -228,7 +228,7 @@ public class CListBox:CControls  {
 		// Hashtable.Add throws when the name is already registered, so a duplicate control name
 		// fails here, before the control reaches the form.
 		CRunner.htControls.Add(name,new WrapControl(listBox,this));
-		listBox.name = (name);
+		listBox.name = name;
 
 		listBox.Left = left;
 		listBox.Top = top;
@@ -254,55 +254,55 @@ public class CListBox:CControls  {
 		/// A handler is attached only when the script defines the matching
 		/// "&lt;name&gt;_&lt;event&gt;" sub, so handlers never look up a missing sub.
 		/// </summary>
-		private void AddEvents(CEnhancedListBox txt){
+		private void AddEvents(CEnhancedListBox listBox){
 
-		if (CRunner.htSubs.Contains(txt.name + "_selectionchanged"))
-			txt.SelectedIndexChanged += new System.EventHandler(SelectedIndexChanged);
+		if (CRunner.htSubs.Contains(listBox.name + "_selectionchanged"))
+			listBox.SelectedIndexChanged += new System.EventHandler(SelectedIndexChanged);
 		
-		if (CRunner.htSubs.Contains(txt.name + "_gotfocus"))
-		txt.GotFocus += new EventHandler(GotFocus);
+		if (CRunner.htSubs.Contains(listBox.name + "_gotfocus"))
+		listBox.GotFocus += new EventHandler(GotFocus);
 		
-		if (CRunner.htSubs.Contains(txt.name + "_lostfocus"))
-		txt.LostFocus += new EventHandler(LostFocus);
+		if (CRunner.htSubs.Contains(listBox.name + "_lostfocus"))
+		listBox.LostFocus += new EventHandler(LostFocus);
 
 		}
 
 
 
 	  private void SelectedIndexChanged(object sender, System.EventArgs e) {
-		  CEnhancedListBox txt = (CEnhancedListBox)sender;
+		  CEnhancedListBox listBox = (CEnhancedListBox)sender;
 
 		  // Skips changes made while removals or item replacement are running.
-		  if (txt.selectionEvent == false) return;
+		  if (listBox.selectionEvent == false) return;
 
-		  Place newPlace =	(Place)CRunner.htSubs[txt.name + "_selectionchanged"];
+		  Place newPlace =	(Place)CRunner.htSubs[listBox.name + "_selectionchanged"];
 
 			string[] parameters = new string[3];
-		  parameters[0] = txt.SelectedIndex.ToString(CRunner.cul);
+		  parameters[0] = listBox.SelectedIndex.ToString(CRunner.cul);
 		  // SelectedItem is null when nothing is selected (index -1), so the sub gets an empty
 		  // string rather than a failure.
-		  parameters[1] = txt.SelectedItem == null ? "" : txt.SelectedItem.ToString();
-		  parameters[2] = txt.name;
+		  parameters[1] = listBox.SelectedItem == null ? "" : listBox.SelectedItem.ToString();
+		  parameters[2] = listBox.name;
 		  CRunner.StartSub(ref CRunner.nullPlace ,parameters, ref CRunner.nullLocals, newPlace);
 	}
 
 	private void GotFocus(object sender, System.EventArgs e) {
 
 		string[] parameters = new string[1];
-		CEnhancedListBox enhance = (CEnhancedListBox)sender;
-		parameters[0] = enhance.name;
+		CEnhancedListBox listBox = (CEnhancedListBox)sender;
+		parameters[0] = listBox.name;
 
-		Place newPlace =	(Place)CRunner.htSubs[enhance.name + "_gotfocus"];
+		Place newPlace =	(Place)CRunner.htSubs[listBox.name + "_gotfocus"];
 		CRunner.StartSub(ref CRunner.nullPlace ,parameters, ref CRunner.nullLocals, newPlace);
 
 	}
 	private void LostFocus(object sender, System.EventArgs e) {
 
 		string[] parameters = new string[1];
-		CEnhancedListBox enhance = (CEnhancedListBox)sender;
-		parameters[0] = enhance.name;
+		CEnhancedListBox listBox = (CEnhancedListBox)sender;
+		parameters[0] = listBox.name;
 
-		Place newPlace =	(Place)CRunner.htSubs[enhance.name + "_lostfocus"];
+		Place newPlace =	(Place)CRunner.htSubs[listBox.name + "_lostfocus"];
 		CRunner.StartSub(ref CRunner.nullPlace ,parameters, ref CRunner.nullLocals, newPlace);
 
 
@@ -332,42 +332,42 @@ public class CListBox:CControls  {
 	  /// size. The name is registered before the parent form is looked up by place.
 	  /// </summary>
 	  public void ShortAdd(String s) {
-          CEnhancedListBox nLbl =  new CEnhancedListBox();
+          CEnhancedListBox nList =  new CEnhancedListBox();
 
-		  string newName, place, controlTxt;
+		  string newName, parentName, controlTxt;
 		  int left,top,width,height;
 		  string[] items;
 		  Color backColor, foreColor;
 		  bool enabled, visible;
 		  float fontSize;
 		  
-		  CBuildDesigner.ListBoxGetProperties(s, out place, out newName, out left, out top,
+		  CBuildDesigner.ListBoxGetProperties(s, out parentName, out newName, out left, out top,
 			  out  width, out height, out controlTxt, out backColor, out foreColor,
 			  out enabled, out visible,out items, out fontSize);
 
-		  nLbl.name = newName.ToLower();
+		  nList.name = newName.ToLower();
 
-		  nLbl.Left = left;
-		  nLbl.Top = top;
-		  nLbl.Width = width;
-		  nLbl.Height = height;
-		  nLbl.Text = controlTxt;
-		  nLbl.BackColor = backColor;
-		  nLbl.ForeColor = foreColor;
-		  nLbl.Enabled = enabled;
-		  nLbl.Visible = visible; 
-		  nLbl.Font = new Font(nLbl.Font.Name,fontSize,nLbl.Font.Style);
+		  nList.Left = left;
+		  nList.Top = top;
+		  nList.Width = width;
+		  nList.Height = height;
+		  nList.Text = controlTxt;
+		  nList.BackColor = backColor;
+		  nList.ForeColor = foreColor;
+		  nList.Enabled = enabled;
+		  nList.Visible = visible; 
+		  nList.Font = new Font(nList.Font.Name,fontSize,nList.Font.Style);
 					
 
-		  foreach (String newS in items) nLbl.Items.Add(newS);
+		  foreach (String newS in items) nList.Items.Add(newS);
 
-		  CRunner.htControls.Add(nLbl.name,new WrapControl(nLbl,this));
+		  CRunner.htControls.Add(nList.name,new WrapControl(nList,this));
 
-		  Control aForm = (Control)((WrapControl)CRunner.htControls[place]).control;;
+		  Control aForm = (Control)((WrapControl)CRunner.htControls[parentName]).control;
 
-	      aForm.Controls.Add(nLbl);
+	      aForm.Controls.Add(nList);
 
-		  AddEvents(nLbl);
+		  AddEvents(nList);
 	  }	
 
 

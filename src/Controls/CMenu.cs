@@ -22,7 +22,7 @@ public class CMenu:CControls  {
 
 		CEnhancedMenu mnu;
 		String property;
-		RunReturn newOb;
+		RunReturn rr;
 		
 
 		WrapControl wrapControl = (WrapControl) CRunner.htControls[name];
@@ -38,24 +38,24 @@ public class CMenu:CControls  {
 				case "text":
 
 					if (assign){
-					  newOb=CRunner.RunCode(place, true,true,ref locals );
-					  place = newOb.place;
-					  mnu.Text = newOb.vString;
+					  rr=CRunner.RunCode(place, true,true,ref locals );
+					  place = rr.place;
+					  mnu.Text = rr.vString;
 				      return new MethodReturn(place);
 					}else return new MethodReturn(place,mnu.Text,0);
 
 				case "enabled":
 
 					if (assign){
-						 newOb=CRunner.RunCode(place, true,true,ref locals );
-						 place = newOb.place;
+						 rr=CRunner.RunCode(place, true,true,ref locals );
+						 place = rr.place;
 
 						// Only "true"/"false"/"1"/"0" are accepted. Any other value raises a
 						// syntax error, and the break then returns without a position.
-						if (newOb.vString == "false" || newOb.vString == "0")
+						if (rr.vString == "false" || rr.vString == "0")
 							mnu.Enabled = false;
 
-						else if (newOb.vString == "true" || newOb.vString == "1")
+						else if (rr.vString == "true" || rr.vString == "1")
 							mnu.Enabled = true;
 
 						else {
@@ -74,13 +74,13 @@ public class CMenu:CControls  {
 						if ((mnu.Parent is  MainMenu)|| mnu.MenuItems.Count>0)
 							CRunner.ThrowError("Can't set checked property for main menu items or menus with child menus.",place.LineI);
 
-						newOb=CRunner.RunCode(place, true,true,ref locals );
-						place = newOb.place;
+						rr=CRunner.RunCode(place, true,true,ref locals );
+						place = rr.place;
 
-						if (newOb.vString == "false" || newOb.vString == "0")
+						if (rr.vString == "false" || rr.vString == "0")
 							mnu.Checked = false;
 
-						else if (newOb.vString == "true" || newOb.vString == "1")
+						else if (rr.vString == "true" || rr.vString == "1")
 							mnu.Checked = true;
 
 						else {
@@ -136,11 +136,11 @@ public class CMenu:CControls  {
 	  public void ShortAdd(String s) {
         CEnhancedMenu nMenu =  new CEnhancedMenu();
 
-		  string place,menuName;
+		  string parentName,menuName;
 		  string text;
 		  bool enabled,check;
 		  
-		  CBuildDesigner.MenuGetProperties(s, out place, out menuName, out text, out enabled, out check);
+		  CBuildDesigner.MenuGetProperties(s, out parentName, out menuName, out text, out enabled, out check);
 
 		  nMenu.name = menuName.ToLower();
 		  nMenu.Text = text;
@@ -150,12 +150,12 @@ public class CMenu:CControls  {
 
 		  CRunner.htControls.Add(nMenu.name,new WrapControl(nMenu,this));
 		  
-		  Object parentO = ((WrapControl ) CRunner.htControls[place]).control;
+		  Object parent = ((WrapControl ) CRunner.htControls[parentName]).control;
 
-		  if (parentO is  CEnhancedForm)
-			((CEnhancedForm)parentO).mainMenu1.MenuItems.Add(nMenu);	
+		  if (parent is  CEnhancedForm)
+			((CEnhancedForm)parent).mainMenu1.MenuItems.Add(nMenu);	
 		  else 
-			((CEnhancedMenu)parentO).MenuItems.Add(nMenu);
+			((CEnhancedMenu)parent).MenuItems.Add(nMenu);
 		  
 
 			AddEvents(nMenu);

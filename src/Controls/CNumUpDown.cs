@@ -22,7 +22,7 @@ public class CNumUpDown:CControls  {
 
 		CEnhancedNumUpDown num;
 
-		RunReturn newOb;
+		RunReturn rr;
 		String property;
 		
 
@@ -44,11 +44,11 @@ public class CNumUpDown:CControls  {
 		  
 				case "value":
 					if (assign){
-					  newOb=CRunner.RunCode(place, false,true,ref locals );
-					  place = newOb.place;
+					  rr=CRunner.RunCode(place, false,true,ref locals );
+					  place = rr.place;
 					  // The double is converted to decimal. A value outside Minimum..Maximum is
 					  // not clamped here, so the control may reject it.
-					  num.Value = (decimal)newOb.vDouble;
+					  num.Value = (decimal)rr.vDouble;
 					  return new MethodReturn(place);
 					}else return new MethodReturn( place, 
 						num.Value.ToString(CRunner.cul),0);
@@ -57,27 +57,27 @@ public class CNumUpDown:CControls  {
 					if (assign){
 					  // If Minimum is raised above the current Value, or Maximum is lowered below
 					  // it, the control may change Value, which can raise _valuechanged.
-					  newOb=CRunner.RunCode(place, false,true,ref locals );
-					  place = newOb.place;
-		              num.Minimum = (decimal) newOb.vDouble;
+					  rr=CRunner.RunCode(place, false,true,ref locals );
+					  place = rr.place;
+		              num.Minimum = (decimal) rr.vDouble;
 					  return new MethodReturn(place);
 		    		}else return new MethodReturn( place, 
 						num.Minimum.ToString(CRunner.cul),0);
 		  
 				case "maximum":
 					if (assign){
-					  newOb=CRunner.RunCode(place, false,true,ref locals );
-					  place = newOb.place;
-		              num.Maximum = (decimal) newOb.vDouble;
+					  rr=CRunner.RunCode(place, false,true,ref locals );
+					  place = rr.place;
+		              num.Maximum = (decimal) rr.vDouble;
 					  return new MethodReturn(place);
 						}else return new MethodReturn( place, 
 						num.Maximum.ToString(CRunner.cul),0);
 
 			case "increment":
 					if (assign){
-					  newOb=CRunner.RunCode(place, false,true,ref locals );
-					  place = newOb.place;
-		              num.Increment = (decimal) newOb.vDouble;
+					  rr=CRunner.RunCode(place, false,true,ref locals );
+					  place = rr.place;
+		              num.Increment = (decimal) rr.vDouble;
 					  return new MethodReturn(place);
 					}else return new MethodReturn( place, 
 						num.Increment.ToString(CRunner.cul),0);
@@ -117,12 +117,12 @@ public class CNumUpDown:CControls  {
 	  public void ShortAdd(String s) {
         CEnhancedNumUpDown nNum =  new CEnhancedNumUpDown();
 
-		  string place,name;
+		  string parentName,name;
 		  int max,val,left,top,width;
 		  Color backcolour;
 		  bool enabled,visible;
 		  
-		  CBuildDesigner.NumUpDownGetProperties(s, out place, out name, 
+		  CBuildDesigner.NumUpDownGetProperties(s, out parentName, out name, 
 			  out left, out top, out width, 
 			  out val, out max, out backcolour, 
 			  out enabled, out visible);
@@ -142,7 +142,7 @@ public class CNumUpDown:CControls  {
 
 		  CRunner.htControls.Add(nNum.name,new WrapControl(nNum,this));
 
-			Control aForm = (Control)((WrapControl)CRunner.htControls[place]).control;
+			Control aForm = (Control)((WrapControl)CRunner.htControls[parentName]).control;
 
 	      aForm.Controls.Add(nNum);
 		  

@@ -9,8 +9,7 @@ namespace Dbasic.KeyWords.AddObjects
 		}
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
-			// The list box's add method carries the name addCombo.
-			return CRunner.CListBox.addCombo(place, ref locals);
+			return CRunner.CListBox.addListBox(place, ref locals);
 		}
 	}
 }
