@@ -11,7 +11,7 @@ namespace Dbasic.KeyWords
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
 			RunReturn rr;
-			double d2=0, s;string var;
+			double step=0, s;string var;
 			int arCounter = 0; bool arFlag=false;
 			this.CRunner.blnExitFlag=false;///clear the flag
 			
@@ -44,12 +44,12 @@ namespace Dbasic.KeyWords
 				if (CRunner.nextWord(true,ref place).Value=="step")
 				{
 					rr= CRunner.RunCode(place, false,true, ref locals);
-					d2=rr.vDouble; place=rr.place;
+					step=rr.vDouble; place=rr.place;
 				}
 				
 			}
 			else
-				d2=1;
+				step=1;
 			Hashtable usedHT = null;
 			// A local of the same name hides the global one.
 			if (!arFlag)
@@ -68,7 +68,7 @@ namespace Dbasic.KeyWords
 			if (!arFlag)
 			{
 				// The bound is inclusive: "for i = 1 to 3" runs with 1, 2 and 3.
-				if (d2>0)///if the step is positive
+				if (step>0)///if the step is positive
 				{
 					while (s<=endNumber)
 					{
@@ -82,11 +82,11 @@ namespace Dbasic.KeyWords
 						// The counter is read back from storage before stepping, so a change made
 						// inside the body carries into the next pass.
 						s=Double.Parse((string)usedHT[var], CRunner .cul );
-						s+=d2;
+						s+=step;
 						usedHT[var] = s.ToString( CRunner .cul );
 					}
 				}
-				else if (d2<0)
+				else if (step<0)
 				{
 					while (s>=endNumber)
 					{
@@ -100,13 +100,13 @@ namespace Dbasic.KeyWords
 						// For a negative step the test is >=, so "10 to 1 step -3" runs with 10,
 						// 7, 4 and 1.
 						s=Double.Parse((string)usedHT[var], CRunner .cul );
-						s+=d2;
+						s+=step;
 						usedHT[var] = s.ToString( CRunner .cul );
 					}
 				}
 			}
 			else
-				if (d2>0)///if the step is positive
+				if (step>0)///if the step is positive
 				{
 					while (s<=endNumber)
 					{
@@ -118,11 +118,11 @@ namespace Dbasic.KeyWords
 							CRunner.ThrowError("Syntax Error",rr.place.LineI); ///"next" must be here
 						
 						s=Double.Parse(((string[])CRunner.globals.Arrays[var])[arCounter],CRunner .cul );
-						s+=d2;
+						s+=step;
 						((string[])CRunner.globals.Arrays[var])[arCounter] = s.ToString( CRunner .cul );
 					}
 				}
-				else if (d2<0)
+				else if (step<0)
 				{
 					while (s>=endNumber)
 					{
@@ -134,7 +134,7 @@ namespace Dbasic.KeyWords
 							CRunner.ThrowError("Syntax Error",rr.place.LineI); ///"next" must be here
 						
 						s=Double.Parse(((string[])CRunner.globals.Arrays[var])[arCounter],CRunner .cul );
-						s+=d2;
+						s+=step;
 						((string[])CRunner.globals.Arrays[var])[arCounter] = s.ToString( CRunner .cul );
 					}
 				}

@@ -57,20 +57,19 @@ namespace Dbasic.KeyWords
 				
 				// String, char and bool elements take the text result; every other element type
 				// takes the numeric one and is converted.
-				Type tArray=ar.GetType().GetElementType();
-				Type tElem=tArray.GetElementType();/// To know Class of elements
+				Type tElem=ar.GetType().GetElementType();/// To know Class of elements
 				object set;
-				if ((tArray==typeof(string))||(tArray==typeof(Char))||(tArray==typeof(bool)))
+				if ((tElem==typeof(string))||(tElem==typeof(Char))||(tElem==typeof(bool)))
 				{
 					RunReturn rr=CRunner.RunCode(place,true,true, ref locals);
 					place=rr.place;
-					set=Convert.ChangeType(rr.vString,tArray, CRunner .cul );
+					set=Convert.ChangeType(rr.vString,tElem, CRunner .cul );
 				}
 				else
 				{
 					RunReturn rr=CRunner.RunCode(place,false,true, ref locals);
 					place=rr.place;
-					set=Convert.ChangeType(rr.vDouble,tArray, CRunner .cul );
+					set=Convert.ChangeType(rr.vDouble,tElem, CRunner .cul );
 				}
 				switch(arNo)
 				{

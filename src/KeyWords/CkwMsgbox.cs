@@ -23,7 +23,6 @@ namespace Dbasic.KeyWords
 			if (CRunner.nextWord(false ,ref place).Value==",")
 			{
 				place.WordI++;
-				rr=new RunReturn();
 				rr=CRunner.RunCode(place,true,true, ref locals);
 				place=rr.place;title=rr.vString;
 				if (CRunner.nextWord(false, ref place).Value==",")

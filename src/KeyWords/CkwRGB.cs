@@ -11,22 +11,22 @@ namespace Dbasic.KeyWords
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
 			place.WordI++;
-			int rr,gg,bb;
-			RunReturn rr1=CRunner.RunCode(place,false,true, ref locals);
-			place=rr1.place;
+			int red,green,blue;
+			RunReturn rr=CRunner.RunCode(place,false,true, ref locals);
+			place=rr.place;
 			place.WordI++;
 			// Each channel is truncated to int; values outside 0 to 255 make FromArgb throw. The
 			// result is an ARGB integer with alpha 255.
-			rr=(int)rr1.vDouble;
-			rr1=CRunner.RunCode(place,false,true, ref locals);
-			place=rr1.place;
+			red=(int)rr.vDouble;
+			rr=CRunner.RunCode(place,false,true, ref locals);
+			place=rr.place;
 			place.WordI++;
-			gg=(int)rr1.vDouble;
-			rr1=CRunner.RunCode(place,false,true, ref locals);
-			place=rr1.place;
+			green=(int)rr.vDouble;
+			rr=CRunner.RunCode(place,false,true, ref locals);
+			place=rr.place;
 			place.WordI++;
-			bb=(int)rr1.vDouble;
-			return new MethodReturn(place, Color.FromArgb(rr,gg,bb).ToArgb().ToString( CRunner .cul ));
+			blue=(int)rr.vDouble;
+			return new MethodReturn(place, Color.FromArgb(red,green,blue).ToArgb().ToString( CRunner .cul ));
 		}
 	}
 }

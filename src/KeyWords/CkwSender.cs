@@ -17,21 +17,20 @@ namespace Dbasic.KeyWords
 				if (this.CRunner.nextWord(false, ref place).Value=="." )///if there is another function to be used
 			{
 				Dbasic.Controls.CControls cc=((WrapControl)this.CRunner.htControls[senderName]).cControl;
-				bool fl;string wordbefore;
-				// fl is true when the call starts a statement: at the line start or after for,
-				// then or else.
+				bool directAssignment;string wordbefore;
+				// directAssignment is true when the call starts a statement: at the line start or
+				// after for, then or else.
 				if (place.WordI==0)
-					fl=true;
+					directAssignment=true;
 				else
 				{
 					wordbefore=this.CRunner.GetWord(place.LineI,place.WordI-1).Value;
 					if (wordbefore=="for"||wordbefore=="then"||wordbefore=="else")
-						fl=true;
+						directAssignment=true;
 					else
-						fl=false;
+						directAssignment=false;
 				}
-				MethodReturn mr=cc.Run(senderName,place,fl,ref locals);
-				return mr;
+				return cc.Run(senderName,place,directAssignment,ref locals);
 			}
 			return new MethodReturn(place, senderName);
 		}

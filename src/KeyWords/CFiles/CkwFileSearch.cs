@@ -13,19 +13,19 @@ namespace Dbasic.KeyWords.CFiles
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
 			place.WordI++;
-			Word wordlb=CRunner.nextWord(true, ref place);
-			string slb=wordlb.Value.ToLower(CRunner .cul );
-			WrapControl wrapControllb=(WrapControl)CRunner.htControls[slb];
-			ArrayList altblb=(ArrayList)wrapControllb.control;
+			Word w=CRunner.nextWord(true, ref place);
+			string listName=w.Value.ToLower(CRunner .cul );
+			WrapControl wrapControl=(WrapControl)CRunner.htControls[listName];
+			ArrayList al=(ArrayList)wrapControl.control;
 			
 
 			place.WordI++;
 			RunReturn rr=CRunner.RunCode(place,true,true, ref locals);
 			place=rr.place;
 			string init=rr.vString;
-			wordlb= CRunner.nextWord(true,ref place);
+			w= CRunner.nextWord(true,ref place);
 			string[] s;
-			if (wordlb.Value==",")
+			if (w.Value==",")
 			{
 				rr=CRunner.RunCode(place,true,true,ref locals);
 				place=rr.place;
@@ -39,7 +39,7 @@ namespace Dbasic.KeyWords.CFiles
 				s=Directory.GetFiles(Path.Combine(CRunner.b4pDir,init));
 			foreach(string l in s)
 			{
-				altblb.Add(l);
+				al.Add(l);
 			}
 			// Entries are appended, so a list already holding items keeps them and the count
 			// covers only this search.

@@ -20,7 +20,6 @@ namespace Dbasic.KeyWords.CMath
 			if (CRunner.nextWord(false, ref place).Value==",")
 			{
 				place.WordI++;
-				rr=new RunReturn();
 				rr=CRunner.RunCode(place,false,true, ref locals);
 				place=rr.place;
 				// Decimals default to 0 and must be 0 to 15; Math.Round uses banker's rounding, so

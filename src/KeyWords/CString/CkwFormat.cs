@@ -19,7 +19,7 @@ namespace Dbasic.KeyWords.CString
 			place.WordI++;
 			// A format starting with 'd' drops the fraction before formatting, because the "d"
 			// specifier rejects a double. An empty format string throws.
-			switch ((char)s[0])
+			switch (s[0])
 			{
 				case 'd':
 					int i = (int)d;
