@@ -143,7 +143,7 @@ namespace Dbasic
                         place.WordI++;
                         rr = CRunner.RunCode(place, true, true, ref locals);
                         place = rr.place;
-                        string tmpS = rr.vString;
+                        string searchText = rr.vString;
                         // A comma after the search text selects the ranged overload (text, start,
                         // count). Otherwise the whole list is searched.
                         w = CRunner.nextWord(true, ref place);
@@ -161,11 +161,11 @@ namespace Dbasic
                             // IndexOf returns -1 when nothing is found, and throws when start or
                             // count fall outside the list.
                             return new MethodReturn(place,
-                                                    al.IndexOf(tmpS, startPos, cnt).ToString(CRunner.cul), 0);
+                                                    al.IndexOf(searchText, startPos, cnt).ToString(CRunner.cul), 0);
                         }
                         else
                         {
-                            return new MethodReturn(place, al.IndexOf(tmpS).ToString(CRunner.cul), 0);
+                            return new MethodReturn(place, al.IndexOf(searchText).ToString(CRunner.cul), 0);
                         }
 
                     case "reverse":

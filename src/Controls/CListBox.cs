@@ -49,8 +49,8 @@ public class CListBox:CControls  {
 		 
 				case "add": {
 
-					Word tmp = CRunner.GetWord(place.LineI,place.WordI);
-					if (tmp.Value!= "(")
+					Word w = CRunner.GetWord(place.LineI,place.WordI);
+					if (w.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 
 					// The flags passed to RunCode pick a string result here and a numeric one for
@@ -64,8 +64,8 @@ public class CListBox:CControls  {
 				}
 				case "insert":  {
 
-					Word tmp = CRunner.GetWord(place.LineI,place.WordI);
-					if (tmp.Value!= "(")
+					Word w = CRunner.GetWord(place.LineI,place.WordI);
+					if (w.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 			
 					rr=CRunner.RunCode(place, false,true,ref locals );
@@ -86,8 +86,8 @@ public class CListBox:CControls  {
 	
 				case "removeat":  {
 
-					Word tmp = CRunner.GetWord(place.LineI,place.WordI);
-					if (tmp.Value!= "(")
+					Word w = CRunner.GetWord(place.LineI,place.WordI);
+					if (w.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 
 					rr=CRunner.RunCode(place, false,true,ref locals );
@@ -104,8 +104,8 @@ public class CListBox:CControls  {
 				}
 				case "remove":  {
 
-					Word tmp = CRunner.GetWord(place.LineI,place.WordI);
-					if (tmp.Value!= "(")
+					Word w = CRunner.GetWord(place.LineI,place.WordI);
+					if (w.Value!= "(")
 						CRunner.ThrowError("Missing \"(\".",place.LineI);
 
 					rr=CRunner.RunCode(place, true,true,ref locals );
